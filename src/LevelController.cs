@@ -49,6 +49,7 @@ public class LevelController : MonoBehaviour {
 			nodeManagers[i].Begin( this, camControllers[i] );
 			playerControllers[i].camController = camControllers[i];
 			playerControllers[i].nodeManager = nodeManagers[i];
+			playerControllers[i].AllowMovement( true );
 		}
 	}
 

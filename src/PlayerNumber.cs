@@ -1,0 +1,6 @@
+public enum PlayerNumber
+{
+	Player1,
+	Player2,
+	Neither
+}
