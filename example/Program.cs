@@ -83,7 +83,7 @@ public static class Program
 
 	// The active scene; active UI objects and their texts; each player's x, z and camera node;
 	// the clips playing.
-	public static string Status()
+	private static string Status()
 	{
 		List<string> parts = new List<string> { "scene " + SceneManager.GetActiveScene().name };
 

@@ -31,8 +31,8 @@ namespace InControl
 		public string[] IncludePlatforms;
 		public float Sensitivity;
 		public float LowerDeadZone;
-		public InputControlMapping[] ButtonMappings = new InputControlMapping[0];
-		public InputControlMapping[] AnalogMappings = new InputControlMapping[0];
+		public InputControlMapping[] ButtonMappings;
+		public InputControlMapping[] AnalogMappings;
 
 		protected static KeyCodeSource KeyCodeButton(params KeyCode[] keyCodes)
 		{
