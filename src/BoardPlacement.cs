@@ -168,7 +168,7 @@ public class BoardPlacement : MonoBehaviour {
 				levelController.startingNode = "Node"+boardIndex;
 			}
 
-			if(boards[row].settings[column].GeneratedBoard != null)
+			if(levelController != null && boards[row].settings[column].GeneratedBoard != null)
 			{
 				Vector3 boardPos = boards[row].settings[column].GeneratedBoard.transform.localPosition;
 
@@ -266,10 +266,12 @@ public class BoardPlacement : MonoBehaviour {
 							node.name = "Node"+countNum;
 							node.safeNode = boards[i].settings[j].setAsSafe;
 
+							// Kept boards are still listed, so a new node goes in at its own
+							// index and the lists keep following the names.
 							if(levelController != null)
 							{
-								levelController.Nodes.Add(node.name);
-								levelController.mNodes.Add(node);
+								levelController.Nodes.Insert(countNum, node.name);
+								levelController.mNodes.Insert(countNum, node);
 							}
 
 							Transform boardDoor = node.transform.Find("boardDoor");
@@ -285,7 +287,7 @@ public class BoardPlacement : MonoBehaviour {
 						{
 							if(levelController != null)
 							{
-								levelController.mBoards.Add(board2);
+								levelController.mBoards.Insert(countNum, board2);
 							}
 
 							// Default keeps the prefab's own floor; any other value swaps it for
@@ -430,10 +432,10 @@ public class BoardPlacement : MonoBehaviour {
 		{
 			for(int j = 0; j < boards[i].settings.Count; j++)
 			{
-				if(boards[i].settings[j].GeneratedBoard != null)
+				if(boards[i].settings[j].GeneratedBoard != null && !boards[i].settings[j].keep)
 				{
-					// Board objects are moved out and renamed to their board's name so Generate
-					// can put them back.
+					// Board objects of a board about to be destroyed are moved out and renamed to
+					// their board's name so Generate can put them back.
 					Transform boardObjects_trans = boards[i].settings[j].GeneratedBoard.transform.Find("BoardObjects");
 					if(boardObjects_trans != null && boardObjects_trans.childCount > 0)
 					{

@@ -149,6 +149,7 @@ public class CameraController : MonoBehaviour {
 	private void DoMove() {
 		// Captured once per move. checkedMag is cleared on arrival so the next move reads fresh
 		// positions. World z feeds moveY.
+		bool newMove = !checkedMag;
 		if ( !checkedMag ) {
 			startPos = mCurrentNode.transform.position;
 			endPos = mNextNode.transform.position;
@@ -175,8 +176,9 @@ public class CameraController : MonoBehaviour {
 			return;
 		} 
 		
-		// Set the magnitude of the direction
-		if ( magX != 0 ) {
+		// Set the magnitude of the direction, once per move: a diagonal move's coroutine then
+		// turns it from one leg to the next.
+		if ( newMove && magX != 0 ) {
 			if ( magX > 0 ) {
 				mDirection = Direction.East;
 			} else {
@@ -185,7 +187,7 @@ public class CameraController : MonoBehaviour {
 		}
 
 		// Checked after magX, so the vertical direction wins when both differ.
-		if ( magY != 0 ) {
+		if ( newMove && magY != 0 ) {
 			if ( magY > 0 ) {
 				mDirection = Direction.North;
 			} else {
@@ -193,7 +195,7 @@ public class CameraController : MonoBehaviour {
 			}
 		}
 
-		if ( magX != 0 && magY != 0 ) {
+		if ( newMove && magX != 0 && magY != 0 ) {
 			if ( magX > 0 && magY > 0 ) {
 				StartCoroutine( MoveSquareDiagonal( Direction.North, Direction.East ) );
 			} else if ( magX < 0 && magY > 0 ) {

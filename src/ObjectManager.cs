@@ -35,19 +35,11 @@ public class ObjectManager : MonoBehaviour {
 	}
 
 	public static void ClearResources() {
-		int clear = 0;
-		for (int i = 0; i < mResources.Count; i++) {
-			if (mResources [i] != null) {
-				Destroy(mResources [i]);
-				clear++;
-			}
-		}
-		// The list is emptied only when every entry was non-null; one null entry keeps all entries
-		// listed.
-		if (clear == mResources.Count) {
-			Debug.Log("Resources cleared.");
-			mResources.Clear();
-		}
+		// Loaded assets can't be destroyed: the cache lets go of every entry, failed loads too,
+		// and the engine unloads the assets that nothing else uses.
+		Debug.Log("Resources cleared.");
+		mResources.Clear();
+		Resources.UnloadUnusedAssets();
 	}
 
 	/// <summary>

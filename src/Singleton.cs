@@ -53,10 +53,10 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
 
 	#region Interfaces
 	/// <summary>
-	/// The flag is static per T, so destroying any instance makes Instance return null from then
-	/// on.
+	/// The flag is static per T and set only as the application quits, so an instance destroyed
+	/// before that, as on a scene change, is found or made again.
 	/// </summary>
-	protected virtual void OnDestroy()
+	protected virtual void OnApplicationQuit()
 	{
 		mIsApplicationQuitting = true;
 	}

@@ -24,6 +24,10 @@ namespace UnityEngine
 			return asset;
 		}
 
+		// Forgets every loaded asset, so the ones that nothing holds are freed and a later load
+		// makes each afresh.
+		public static void UnloadUnusedAssets() { sAssets.Clear(); }
+
 		private static Object Make(string path)
 		{
 			string name = path.Substring(path.LastIndexOf('/') + 1);

@@ -240,17 +240,19 @@ public class JobTests
 		int cached = ObjectManager.Resource.Count;
 		Assert.Same(win, ObjectManager.LoadResource("Sounds/", "Win"));
 		Assert.Equal(cached, ObjectManager.Resource.Count);
-		ObjectManager.ClearResources();
-		Assert.True(win == null);
-		Assert.True(ObjectManager.LoadResource("Sounds/", "Win") != null);
 
 		System.IO.TextWriter console = System.Console.Out;
 		System.IO.StringWriter output = new System.IO.StringWriter();
 		System.Console.SetOut(output);
 		Object missing = ObjectManager.LoadResource("Prefabs/", "Nothing");
+		ObjectManager.ClearResources();
 		System.Console.SetOut(console);
 		Assert.True(missing == null);
 		Assert.Contains("Unable to load resource with the name Nothing", output.ToString());
+		Assert.DoesNotContain("Error", output.ToString());
+		Assert.Empty(ObjectManager.Resource);
+		Assert.True(win != null);
+		Assert.True(ObjectManager.LoadResource("Sounds/", "Win") != null);
 
 		GameObject existing = new GameObject("Manager");
 		GameManager manager = existing.AddComponent<GameManager>();
@@ -260,5 +262,7 @@ public class JobTests
 		GameManager made = GameManager.Instance;
 		Assert.Same(made, GameManager.Instance);
 		Assert.Same(made.gameObject, GameObject.Find("_GameManager"));
+		Object.Destroy(made.gameObject);
+		Assert.True(GameManager.Instance != null);
 	}
 }

@@ -50,14 +50,25 @@ public class RuleTests
 		Assert.False(placement.boards[0].settings[0].setAsStart);
 		Assert.Equal("Node3", level.startingNode);
 		Assert.Equal(new Vector3(27f, 0.5f, -21f), level.playerControllers[1].transform.position);
+		placement.levelController = null;
+		placement.boards[0].settings[0].setAsStart = true;
+		placement.UpdateSetStart(0, 0);
+		Assert.False(placement.boards[1].settings[1].setAsStart);
+		placement.levelController = level;
 
 		GameObject kept = placement.boards[0].settings[1].GeneratedBoard;
+		Transform piece = new GameObject("Piece").transform;
+		piece.parent = kept.transform.Find("BoardObjects");
 		placement.boards[0].settings[1].keep = true;
 		placement.Clear();
 		Assert.True(kept != null);
 		Assert.True(placement.boards[0].settings[0].GeneratedBoard == null);
 		Assert.Equal(new[] { "Node1" }, level.Nodes);
 		Assert.Single(level.mBoards);
+		placement.Generate();
+		Assert.Same(kept.transform, piece.parent.parent);
+		Assert.Equal(new[] { "Node0", "Node1", "Node2", "Node3" }, level.Nodes);
+		Assert.Equal(level.Nodes, level.mNodes.Select(node => node.name));
 
 		placement.DeleteAll();
 		Assert.True(kept == null);
@@ -71,10 +82,14 @@ public class RuleTests
 	{
 		Play.Load("Level1");
 		CameraController cam = Play.Level.camControllers[0];
+		System.Collections.ICollection routines = (System.Collections.ICollection)typeof(Engine)
+			.GetField("sCoroutines", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+		int before = routines.Count;
 		Play.Level.nodeManagers[0].MoveToAppropriateNode("Node3");
 
 		Play.Frames(21);
 		Assert.Equal(new Vector3(0f, 26f, -20f), cam.transform.position);
+		Assert.Equal(before + 1, routines.Count);
 		Play.Frames(10);
 		Assert.Equal(new Vector3(10f, 26f, -20f), cam.transform.position);
 		Play.Frames(20);
