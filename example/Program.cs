@@ -89,7 +89,7 @@ public static class Program
 
 		sUI.RemoveAll(ui => ui == null);
 		List<string> shown = new List<string>();
-		foreach (GameObject ui in sUI.Where(ObjectManager.active_))
+		foreach (GameObject ui in sUI.Where(ObjectManager.Active))
 		{
 			Text text = ui.GetComponent<Text>();
 			shown.Add((text != null) ? ui.name + " \"" + text.text + "\"" : ui.name);

@@ -12,7 +12,7 @@ public class ControlsPanel : MonoBehaviour
 	void Start()
 	{
 		// The on-screen back button is hidden while this panel is open.
-		ObjectManager.Set_Active(backButton, false);
+		ObjectManager.SetActive(backButton, false);
 
 		GameManager.Instance.controller.SetSelectButtonMethod(null, string.Empty);
 		// Back is looked up by name, so renaming the method breaks the back input.

@@ -14,7 +14,7 @@ public class CreditsPanel : MonoBehaviour
 	void Start()
 	{
 		// The on-screen back button is hidden while credits are shown.
-		ObjectManager.Set_Active(backButton, false);
+		ObjectManager.SetActive(backButton, false);
 
 		GameManager.Instance.controller.SetSelectButtonMethod(null, string.Empty);
 		// Back is looked up by name, so renaming the method breaks the back input.

@@ -40,7 +40,7 @@ public class EndScreen : MonoBehaviour
 		if (GameManager.Instance.level.NextLevel.levelToLoad == GMBase.MENU)
 		{
 			nextButton.IsInteractable = false;
-			ObjectManager.Set_Active(nextButton.gameObject, false);
+			ObjectManager.SetActive(nextButton.gameObject, false);
 			bNoNextLevel = true;
 		}
 		

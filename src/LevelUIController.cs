@@ -18,10 +18,10 @@ public class LevelUIController : MonoBehaviour
 		switch (player)
 		{
 			case PlayerNumber.Player1:
-				ObjectManager.Set_Active(player1End, true);
+				ObjectManager.SetActive(player1End, true);
 				break;
 			case PlayerNumber.Player2:
-				ObjectManager.Set_Active(player2End, true);
+				ObjectManager.SetActive(player2End, true);
 				break;
 		}
 	}

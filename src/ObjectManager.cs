@@ -47,7 +47,7 @@ public class ObjectManager : MonoBehaviour {
 	/// </summary>
 	/// <param name="obj">Object.</param>
 	/// <param name="state">State.</param>
-	public static void Set_Active(GameObject obj, bool state) {
+	public static void SetActive(GameObject obj, bool state) {
         if(obj != null) obj.SetActive(state);
 	}
 
@@ -56,7 +56,7 @@ public class ObjectManager : MonoBehaviour {
 	/// </summary>
 	/// <returns><c>true</c>, if the object is active in the hierarchy, <c>false</c> otherwise.</returns>
 	/// <param name="obj">Object.</param>
-	public static bool active_(GameObject obj) {
+	public static bool Active(GameObject obj) {
 		bool result = false;
 
 		if(obj != null) result = obj.activeInHierarchy;
@@ -69,7 +69,7 @@ public class ObjectManager : MonoBehaviour {
 	/// </summary>
 	/// <param name="obj">Object.</param>
 	/// <param name="state">State.</param>
-	public static void active_(GameObject obj, bool state) {
+	public static void Active(GameObject obj, bool state) {
         if(obj != null) obj.SetActive(state);
 	}
 
