@@ -23,12 +23,12 @@ public class CameraController : MonoBehaviour {
 	private GameObject mNextNode;				// Where to go
 	private Direction mDirection;				// Direction camera is moving				
 	private float moveX;						// X Position
-	private float moveY;						// Y Position
-	private float cameraPosZ;					// Original Z position of the camera
+	private float moveZ;						// Z Position
+	private float cameraPosY;					// Original Y position (height) of the camera
 	private List<GameObject> mNodes = new List<GameObject>(); 
 												// Nodes available to move to		
 	private float magX;							// Magnitude of X
-	private float magY;							// Magnitude of Y
+	private float magZ;							// Magnitude of Z
 	private MovingState mMovingState = MovingState.Done;
 												// What state is the camera in? Is it done or moving?
 	private bool checkedMag = false;			// Have the values of the magnitude been retrieved?
@@ -43,7 +43,7 @@ public class CameraController : MonoBehaviour {
 	}
 
 	void Start() {
-		cameraPosZ = CamZ;
+		cameraPosY = CamY;
 	}
 
 	public bool IsDoneMoving() { return mMovingState == MovingState.Done; }
@@ -56,10 +56,10 @@ public class CameraController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Reads the local Y (height). Start stores it in cameraPosZ and DoMove reuses it as Y, so the
+	/// Reads the local Y (height). Start stores it in cameraPosY and DoMove reuses it, so the
 	/// height stays fixed while gliding.
 	/// </summary>
-	public float CamZ { get { return cam.transform.localPosition.y; } }
+	public float CamY { get { return cam.transform.localPosition.y; } }
 
 	#endregion
 
@@ -78,10 +78,10 @@ public class CameraController : MonoBehaviour {
 				break;
 
 			case Direction.North:
-				moveY += 1f;
+				moveZ += 1f;
 		    	break;
 		    case Direction.South:
-	            moveY -= 1f;
+	            moveZ -= 1f;
 	            break;
 	        case Direction.East:
 	            moveX += 1f;
@@ -148,17 +148,17 @@ public class CameraController : MonoBehaviour {
 	*/
 	private void DoMove() {
 		// Captured once per move. checkedMag is cleared on arrival so the next move reads fresh
-		// positions. World z feeds moveY.
+		// positions.
 		bool newMove = !checkedMag;
 		if ( !checkedMag ) {
 			startPos = mCurrentNode.transform.position;
 			endPos = mNextNode.transform.position;
 
 			moveX = startPos.x;
-			moveY = startPos.z;
+			moveZ = startPos.z;
 
 			magX = endPos.x - startPos.x;
-			magY = endPos.z - startPos.z;
+			magZ = endPos.z - startPos.z;
 
 			checkedMag = true;
 		}
@@ -166,13 +166,13 @@ public class CameraController : MonoBehaviour {
 		// Set X and Z Position to where the destination node is at
 		if ( StopCamera() ) {
 			moveX = endPos.x;
-			moveY = endPos.z;
+			moveZ = endPos.z;
 
 			mDirection = Direction.None;
 			mMovingState = MovingState.Done;
 			mCurrentNode = mNextNode;
 			checkedMag = false;
-			cam.transform.localPosition = new Vector3( moveX, cameraPosZ, moveY );	
+			cam.transform.localPosition = new Vector3( moveX, cameraPosY, moveZ );	
 			return;
 		} 
 		
@@ -187,28 +187,28 @@ public class CameraController : MonoBehaviour {
 		}
 
 		// Checked after magX, so the vertical direction wins when both differ.
-		if ( newMove && magY != 0 ) {
-			if ( magY > 0 ) {
+		if ( newMove && magZ != 0 ) {
+			if ( magZ > 0 ) {
 				mDirection = Direction.North;
 			} else {
 				mDirection = Direction.South;
 			}
 		}
 
-		if ( newMove && magX != 0 && magY != 0 ) {
-			if ( magX > 0 && magY > 0 ) {
+		if ( newMove && magX != 0 && magZ != 0 ) {
+			if ( magX > 0 && magZ > 0 ) {
 				StartCoroutine( MoveSquareDiagonal( Direction.North, Direction.East ) );
-			} else if ( magX < 0 && magY > 0 ) {
+			} else if ( magX < 0 && magZ > 0 ) {
 				StartCoroutine( MoveSquareDiagonal( Direction.North, Direction.West ) );
-			} else if ( magX > 0 && magY < 0 ) {
+			} else if ( magX > 0 && magZ < 0 ) {
 				StartCoroutine( MoveSquareDiagonal( Direction.South, Direction.East ) );
-			} else if ( magX < 0 && magY < 0 ) {
+			} else if ( magX < 0 && magZ < 0 ) {
 				StartCoroutine( MoveSquareDiagonal( Direction.South, Direction.West ) );
 			}
 		}
 
 		// Update position in scene
-		cam.transform.localPosition = new Vector3( moveX, cameraPosZ, moveY );	
+		cam.transform.localPosition = new Vector3( moveX, cameraPosY, moveZ );	
 	}
 
 	/***
@@ -249,7 +249,7 @@ public class CameraController : MonoBehaviour {
 	}
 
 	public void MoveImmediately( Vector3 pos ) {
-		// Moves this transform, not cam's, and uses a fixed height instead of cameraPosZ.
+		// Moves this transform, not cam's, and uses a fixed height instead of cameraPosY.
 		this.transform.localPosition = new Vector3( pos.x, 26, pos.z - 0.5f );	
 	}
 }

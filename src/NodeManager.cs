@@ -123,8 +123,8 @@ public class NodeManager : MonoBehaviour
 		camController.CurrentNode = mCurrentNode.gameObject;
 
 		Vector3 startCamPosition = mCurrentNode.transform.position;
-		// The camera keeps its own CamZ as y and takes only the node's x and z.
-		camController.transform.localPosition = new Vector3(startCamPosition.x, camController.CamZ, startCamPosition.z);
+		// The camera keeps its own CamY as y and takes only the node's x and z.
+		camController.transform.localPosition = new Vector3(startCamPosition.x, camController.CamY, startCamPosition.z);
 	}
 
 	private void AddNodes(GameObject nodeObject, Node node)
