@@ -37,7 +37,7 @@ public class NodeManager : MonoBehaviour
 		}
 	}
 
-	public string startNode
+	public string StartNode
 	{
 		get
 		{
