@@ -249,8 +249,8 @@ public class BoardPlacement : MonoBehaviour {
 				{
 					if(boards[i].settings[j].GeneratedBoard == null)
 					{
-						Object board = ObjectManager.LoadResource(prefabPath, (boards[i].settings[j].boardType).ToString());
-						GameObject newBoard = Instantiate(board) as GameObject;
+						Object boardPrefab = ObjectManager.LoadResource(prefabPath, (boards[i].settings[j].boardType).ToString());
+						GameObject newBoard = Instantiate(boardPrefab) as GameObject;
 
 						if(parentObject == null)
 							newBoard.transform.parent = this.transform;
@@ -282,25 +282,25 @@ public class BoardPlacement : MonoBehaviour {
 							}
 						}
 
-						Board board2 = newBoard.GetComponent<Board>();
-						if(board2 != null)
+						Board board = newBoard.GetComponent<Board>();
+						if(board != null)
 						{
 							if(levelController != null)
 							{
-								levelController.mBoards.Insert(countNum, board2);
+								levelController.mBoards.Insert(countNum, board);
 							}
 
 							// Default keeps the prefab's own floor; any other value swaps it for
 							// the named floor prefab.
 							if(boards[i].settings[j].floor != FloorType.Default)
 							{
-								DestroyImmediate(board2.floor);
-								Object floor = ObjectManager.LoadResource(floorPath, (boards[i].settings[j].floor).ToString());
-								GameObject newFloor = Instantiate(floor) as GameObject;
+								DestroyImmediate(board.floor);
+								Object floorPrefab = ObjectManager.LoadResource(floorPath, (boards[i].settings[j].floor).ToString());
+								GameObject newFloor = Instantiate(floorPrefab) as GameObject;
 								newFloor.transform.parent = newBoard.transform;
 								newFloor.transform.localPosition = new Vector3(0f, -0.2f, 0f);
 								newFloor.name = "Floor";
-								board2.floor = newFloor;
+								board.floor = newFloor;
 							}
 						}
 
@@ -404,11 +404,11 @@ public class BoardPlacement : MonoBehaviour {
 			// A neighbour outside the grid or of type None is not counted, so BoardIndex returns
 			// the full board count; the comparison below skips the door in that case while mBoards
 			// holds one entry per board.
-			int sbi = BoardIndex(bRow, bCol);
-			if(sbi < levelController.mBoards.Count)
+			int sideBoardIndex = BoardIndex(bRow, bCol);
+			if(sideBoardIndex < levelController.mBoards.Count)
 			{
 				IntParameter intP = door.GetComponent<IntParameter>();
-				intP.number = sbi;
+				intP.number = sideBoardIndex;
 
 				Node sideNode = boards[bRow].settings[bCol].GeneratedBoard.GetComponentInChildren<Node>();
 				if(sideNode != null)
@@ -418,8 +418,8 @@ public class BoardPlacement : MonoBehaviour {
 					GameObject sideDoor = sideNode.GetDoor(sideNode.GetAdjacentDoor(doorSide));
 					if(sideDoor != null)
 					{
-						IntParameter sIP = sideDoor.GetComponent<IntParameter>();
-						sIP.number = BoardIndex(row, col);
+						IntParameter sideIntP = sideDoor.GetComponent<IntParameter>();
+						sideIntP.number = BoardIndex(row, col);
 					}
 				}
 			}

@@ -56,14 +56,14 @@ public class LevelController : MonoBehaviour {
 	public void OpenDoor( Node node, Node.DoorSide doorSide ) {
 		if ( node != null ) {
 			GameObject door = node.GetDoor( doorSide );
-			IntParameter adjacentNode = null;
+			IntParameter doorParameter = null;
 			int number = -1;
 
 			if ( door != null ) {
 				// The door's IntParameter holds the number of the room behind it. -1 means no door
 				// on this side.
-				adjacentNode = door.GetComponent<IntParameter>();
-				number = adjacentNode.number;
+				doorParameter = door.GetComponent<IntParameter>();
+				number = doorParameter.number;
 				node.OpenDoor( door );
 			}
 
@@ -81,18 +81,18 @@ public class LevelController : MonoBehaviour {
 	}
 
 	public void CloseDoor( Node node, Node.DoorSide doorSide ) {
-		IntParameter adjacentNode = null;
+		IntParameter doorParameter = null;
 
 		if ( node != null ) {
 			GameObject door = node.GetDoor( doorSide );
 			if ( door != null ) {
-				adjacentNode = door.GetComponent<IntParameter>();
+				doorParameter = door.GetComponent<IntParameter>();
 				node.CloseDoor( door );
 			}
 		}
 		
-		if ( adjacentNode != null ) {
-			Node adjacent = nodeManagers[0].GetNode( "Node" + adjacentNode.number );
+		if ( doorParameter != null ) {
+			Node adjacent = nodeManagers[0].GetNode( "Node" + doorParameter.number );
 			if ( adjacent != null ) {
 				GameObject adjoining = adjacent.GetDoor( adjacent.GetAdjacentDoor( doorSide ) );
 				if ( adjoining != null ) {

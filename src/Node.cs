@@ -99,9 +99,9 @@ public class Node : MonoBehaviour {
 		}
 		// The opening needs at least one child, since GetChild(0) throws otherwise. Destroy takes
 		// effect at frame end.
-		GameObject gameObject = opening.transform.GetChild(0).gameObject;
-		if ( gameObject != null ) {
-			GameObject.Destroy( gameObject );
+		GameObject door = opening.transform.GetChild(0).gameObject;
+		if ( door != null ) {
+			GameObject.Destroy( door );
 		}
 	}
 
